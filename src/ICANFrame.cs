@@ -258,6 +258,13 @@ namespace Vector.CANalyzer.CAN
    }
 
    /// <summary>
+   /// Interface for a runtime CAN error frame event
+   /// </summary>
+   public interface ICANErrorFrame : ICANBusEvent
+   {
+   }
+
+   /// <summary>
    /// Redeclares BitCount as int with "new", which hides the byte BitCount of ICANBusEvent, so an
    /// implementer has to supply both. VNETCANFDFrame serves the int member from its field and
    /// implements the byte member explicitly so that it throws NotSupportedException. Code that

@@ -293,7 +293,7 @@ namespace Vector.CANalyzer.CAN
 		private byte mStuffCount = 0;
 		private bool mParityBit = false;
 		private bool mIsISOFormat = false;
-		private CANConfigurationData mConfigData = null;
+		private CANConfigurationData mConfigData;
 		public string EventTypeName
 		{
 			get
@@ -1032,6 +1032,6 @@ namespace Vector.CANalyzer.CAN
 		private bool mIsSRR = false;
 		private bool mIsR0 = false;
 		private bool mIsR1 = false;
-		private CANConfigurationData mConfigData = null;
+		private CANConfigurationData mConfigData;
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel; 
 using System.Text;
-using Vector.CANalyzer.BasicTypes;
 using Vector.CANalyzer.Serialization;
 using System.Runtime.Serialization;
 using System.Diagnostics.CodeAnalysis;
