@@ -66,7 +66,7 @@ namespace Vector.CANalyzer.CAN
 	   /// <summary>
 	   /// Sampling Point in Data phase for Fast Baudrate
 	   /// </summary>
-	   private uint mSamplingPointDataPase = 70;
+	   private uint mSamplingPointDataPhase = 70;
 	   /// <summary>
 	   /// Sampling Point in Arbitration phase for Normal Baudrate
 	   /// </summary>
@@ -108,7 +108,7 @@ namespace Vector.CANalyzer.CAN
 		 mName = string.Empty;
 		 mEventTypeName = string.Empty;
 
-		 mSamplingPointDataPase = 70;
+		 mSamplingPointDataPhase = 70;
 		 mSamplingPointArbitration = 70;
 		 mSyncJumpWidthArb = 1;
 		 mSyncJumpWidthData = 1;
@@ -162,7 +162,7 @@ namespace Vector.CANalyzer.CAN
             this.mIsR0 = info.GetBoolean("mIsR0");
 
             this.mSamplingPointArbitration = info.GetUInt32("mSamplingPointArbitration");
-            this.mSamplingPointDataPase = info.GetUInt32("mSamplingPointDataPase");
+            this.mSamplingPointDataPhase = info.GetUInt32("mSamplingPointDataPase");
 
             this.mBaudratePayload = info.GetDouble("mBaudratePayload");
          }
@@ -262,7 +262,7 @@ namespace Vector.CANalyzer.CAN
          info.AddValue("mIsR1", this.mIsR1);
          info.AddValue("mIsR0", this.mIsR0);
          info.AddValue("mSamplingPointArbitration", this.mSamplingPointArbitration);
-         info.AddValue("mSamplingPointDataPase", this.mSamplingPointDataPase);
+         info.AddValue("mSamplingPointDataPase", this.mSamplingPointDataPhase);
          info.AddValue("mBaudratePayload", this.mBaudratePayload);
 
 		 info.AddValue("SyncJumpWidthArb", this.mSyncJumpWidthArb);
@@ -342,8 +342,8 @@ namespace Vector.CANalyzer.CAN
       /// </summary>
       public uint SamplingPointDataPhase
       {
-         get { return this.mSamplingPointDataPase; }
-         set { this.mSamplingPointDataPase = value; }
+         get { return this.mSamplingPointDataPhase; }
+         set { this.mSamplingPointDataPhase = value; }
       }
 
       /// <summary>
