@@ -7,11 +7,11 @@ using System.Runtime.Serialization;
 using System.Diagnostics.CodeAnalysis;
 
 /////////////////////////////////////////////////////////////////////
-// --------------------<CANFrame.cs>-----------------------------  //
+// -----------------<VNETCANFDFrame.cs>--------------------------  //
 /////////////////////////////////////////////////////////////////////
 //
 // Implementation of the internally used
-//  - data structure for a CAN frame
+//  - data structure for a CAN FD frame
 //
 //
 /////////////////////////////////////////////////////////////////////
