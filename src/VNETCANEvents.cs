@@ -158,7 +158,7 @@ namespace Vector.CANalyzer.CAN
 			{
 				// Before 1.0.4 only the byte-wide error position was stored; widening it to short
 				// keeps the value, so position 200 loads as 200 in the extended field.
-				this.mErrorPositionExt = System.Convert.ToInt16(this.mErrorPosition);
+				this.mErrorPositionExt = this.mErrorPosition;
 			}
 			if (mStoredVersion >= new Version(1, 0, 5))
 			{
